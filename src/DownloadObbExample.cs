@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using MivaTia.GuiTools;
+using EvbetroStudios.GuiTools;
 
 /// <summary>
 /// Waits until the main expansion file is present, loads it and opens the main screen, showing
@@ -28,7 +28,7 @@ public class DownloadObbExample : MonoBehaviour{
 			StartCoroutine(LoadLevel());
 		}
 		
-		loadingTextPosition = GuiHelper.GetAlignedArea(200, 100, ScreenAlignment.CENTER, true);
+		loadingTextPosition = GuiHelper.GetAlignedArea(200, 100, ScreenAlignment.MiddleCenter, true);
 		backgroundPosition = new Rect(0, 0, Screen.width, Screen.height);
 		
 		loadingText = I18n.T("Loading");

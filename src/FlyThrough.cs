@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using MivaTia.GuiTools;
+using EvbetroStudios.GuiTools;
 
 /// <summary>
 /// Plays the intro camera animation with gameplay disabled until the screen is touched.

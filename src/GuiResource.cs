@@ -1,5 +1,5 @@
 using UnityEngine;
-using MivaTia.GuiTools;
+using EvbetroStudios.GuiTools;
 
 /// <summary>
 /// Base for GUI widgets that have a pixel area and draw it after scaling.
