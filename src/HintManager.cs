@@ -99,3 +99,12 @@ public class HintManager : MonoBehaviour {
 		}
 	}
 }
+
+[System.Serializable]
+public class Hint {
+	/// <summary>
+	/// The strokes left when this hint is shown.
+	/// </summary>
+	public int stroke;
+	public string description;
+}

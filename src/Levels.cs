@@ -144,3 +144,9 @@ public class LevelInfo
         }
     }
 }
+
+public class World
+{
+    public string Name { get; set; }
+    public List<Level> Levels { get; set; }
+}

@@ -238,3 +238,5 @@ public class MainScreen : MonoBehaviour {
         moveMoreAppsButton = false;
     }
 }
+
+public enum MainScreenSection { Title, MainMenu, Options }
