@@ -167,6 +167,9 @@ public class LevelSelectionGui : MonoBehaviour
 	            {
 					// The start time separates a quick flick from a slow drag.
 					swipeTime = Time.time;
+					// Cleared when a touch begins, not when it ends, so OnGUI still sees the swipe
+					// in the frame where it ends and does not take it for a tap on a world.
+					displacement = 0f;
 	            }
 	            else if (touch.phase == TouchPhase.Moved)
 	            {
@@ -201,7 +204,6 @@ public class LevelSelectionGui : MonoBehaviour
 
                     // Keeps the goal between the first and the last world.
                     xGoalPosition = Mathf.Clamp(xGoalPosition, xLimit, 0);
-                    displacement = 0f;
 	            }
 	        }
 	        else
