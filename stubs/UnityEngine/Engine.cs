@@ -241,9 +241,9 @@ namespace UnityEngine
 		static void Remove(Component c)
 		{
 			var b = c as MonoBehaviour;
-			bool live = b != null && b.awoken && b.enabled && b.gameObject.activeInHierarchy;
+			bool script = b != null, live = script && b.awoken && b.enabled && b.gameObject.activeInHierarchy;
 			c.destroyed = true;
-			if (b == null) return;
+			if (!script) return;
 			behaviours.Remove(b);
 			if (live) Call(b, "OnDisable", null);
 		}
