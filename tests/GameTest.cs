@@ -11,14 +11,15 @@ using UnityEngine;
 /// Drives the example's scenes through its own commands, with fresh settings and reports for each
 /// test, and the game's statics as a new run has them.
 /// </summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
 	readonly StringWriter output = new StringWriter();
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 	int read;
 
 	protected GameTest()
 	{
-		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
+		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
 		Environment.SetEnvironmentVariable("EXTERNAL_STORAGE", null);
 		CultureInfo.CurrentUICulture = new CultureInfo("en");
 		Engine.Output = output;
@@ -30,6 +31,8 @@ public abstract class GameTest
 		RateApp.initialized = false;
 		RateApp.canRate = true;
 	}
+
+	public void Dispose() { File.Delete(prefs); }
 
 	/// <summary>What was reported since the last call.</summary>
 	protected string Said()

@@ -31,6 +31,7 @@ public class LevelTests : GameTest
 		Camera camera = Get<Camera>("Main Camera");
 		Shoot();
 		Assert.Contains("animation ArrowFadeIn", Said());
+		Assert.NotNull(Control("foregroundTexture"));
 		Assert.True(Ball.velocity.z > 20 && Ball.velocity.x == 0);
 		Assert.Equal(3, StrokeManager.strokesLeft);
 		Assert.False(Engine.Find("Armadillo").activeSelf);
@@ -111,6 +112,7 @@ public class LevelTests : GameTest
 		Assert.Contains("animator GameOver=true", said);
 		Assert.Contains("interstitial Game Over", said);
 		Assert.NotNull(Control("Try again"));
+		Assert.True(Engine.Find("ParticleGameOver").activeSelf);
 		Assert.Null(Control("Pause"));
 		Assert.False(BallController.canMove);
 	}
