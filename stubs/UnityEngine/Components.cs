@@ -257,7 +257,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public float distance { get; internal set; }
-		public Vector3 point { get; internal set; }
 		public Transform transform { get { return collider.transform; } }
 	}
 
@@ -281,7 +280,7 @@ namespace UnityEngine
 				if (g.activeInHierarchy && (layerMask & 1 << g.layer) != 0)
 					foreach (Collider c in g.GetComponents<Collider>())
 						if (c.enabled && c.Hit(ray) is float d && d <= distance)
-							yield return new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+							yield return new RaycastHit { collider = c, distance = d };
 		}
 	}
 }

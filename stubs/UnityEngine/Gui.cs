@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ScaleMode { StretchToFill, ScaleAndCrop }
+	public enum ScaleMode { ScaleAndCrop }
 
 	public class GUIStyleState
 	{
