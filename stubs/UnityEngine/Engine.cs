@@ -120,7 +120,7 @@ namespace UnityEngine
 			Each(all, "Update");
 			foreach (Routine r in routines.ToArray())
 				if (r.owner == null) routines.Remove(r);
-				else if (r.frame < frameCount && Time.time >= r.until && !(r.body.Current is AsyncOperation && !((AsyncOperation)r.body.Current).isDone) && !Advance(r)) routines.Remove(r);
+				else if (Ready(r) && !Advance(r)) routines.Remove(r);
 			foreach (Timer t in timers.ToArray())
 				if (t.owner == null) timers.Remove(t);
 				else if (Time.time >= t.at) {
@@ -198,6 +198,13 @@ namespace UnityEngine
 			var routine = new Routine { owner = owner, body = body, frame = frameCount };
 			if (Advance(routine)) routines.Add(routine);
 			return new Coroutine();
+		}
+
+		/// <summary>Not in the frame it started; after its WaitForSeconds or AsyncOperation.</summary>
+		static bool Ready(Routine r)
+		{
+			var operation = r.body.Current as AsyncOperation;
+			return r.frame < frameCount && Time.time >= r.until && (operation == null || operation.isDone);
 		}
 
 		static bool Advance(Routine r)
