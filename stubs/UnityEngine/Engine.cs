@@ -107,8 +107,8 @@ namespace UnityEngine
 			Time.deltaTime = Time.timeScale / 60f;
 			Time.time += Time.deltaTime;
 			Input.Next();
-			foreach (GameObject g in objects.ToArray())
-				if (g.activeInHierarchy && g.GetComponent<Rigidbody>() != null) g.GetComponent<Rigidbody>().Step(Time.deltaTime);
+			foreach (Rigidbody body in objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null).ToArray())
+				body.Step(Time.deltaTime);
 
 			MonoBehaviour[] all = behaviours.ToArray();
 			foreach (MonoBehaviour b in all)
