@@ -77,10 +77,12 @@ public class HintManager : MonoBehaviour {
 	}
 
 	public void LoadHint() {
-		// Throws if two hints share the same stroke; null when no hint matches the strokes left.
-		this.currentHint = this.hints.SingleOrDefault(h => h.stroke == StrokeManager.strokesLeft);
+		// Throws if two hints share the same stroke; when no hint matches the strokes left, the
+		// last hint shown stays current.
+		Hint hint = this.hints.SingleOrDefault(h => h.stroke == StrokeManager.strokesLeft);
 
-		if (this.currentHint != null) {
+		if (hint != null) {
+			this.currentHint = hint;
 			this.enabled = true;
 			this.hintUp = true;
 			this.hintArea.y = Screen.height; // To start animation from down

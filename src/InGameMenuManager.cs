@@ -16,6 +16,7 @@ public class InGameMenuManager : MonoBehaviour {
 	public Texture2D[] starsTextures;
 
 	private bool isMenuOpen;
+	private bool ballCouldMove;
 	private MenuType currentMenu;
 	private int stars;
 	private Level nextLevel;
@@ -50,6 +51,9 @@ public class InGameMenuManager : MonoBehaviour {
 
 		if (menuType == MenuType.Pause) {
 			Time.timeScale = 0;
+			// The ball takes no touches while the menu is over it.
+			ballCouldMove = BallController.canMove;
+			BallController.canMove = false;
 		} else if (menuType == MenuType.LevelCompleted) {
 			stars = StarManager.SaveStars();
 			nextLevel = StarManager.NextLevel;
@@ -74,6 +78,7 @@ public class InGameMenuManager : MonoBehaviour {
 			if (GUI.Button(firstButtonArea, resumeText)) {
 				isMenuOpen = false;
 				Time.timeScale = 1;
+				BallController.canMove = ballCouldMove;
 			}
 		} else if (currentMenu == MenuType.LevelCompleted) {
 			GUI.Label(titleArea, clearedText, "MenuTitle");
@@ -87,15 +92,20 @@ public class InGameMenuManager : MonoBehaviour {
 			GUI.Label(titleArea, tryAgainText, "MenuTitle");
 		}
 
-		// Leaving the level also leaves the pause, so the next scene does not stand still.
 		if (GUI.Button(secondButtonArea, restartText)) {
-			Time.timeScale = 1;
 			SceneLoader.LoadScene(Application.loadedLevelName);
 		}
 
 		if (GUI.Button(thirdButtonArea, changeLevelText)) {
-			Time.timeScale = 1;
 			Application.LoadLevel("LevelSelection");
 		}
+	}
+
+	/// <summary>
+	/// Leaving the level, by a button or the back key, also leaves the pause, so the next scene
+	/// does not stand still.
+	/// </summary>
+	public void OnDisable() {
+		Time.timeScale = 1;
 	}
 }

@@ -75,6 +75,11 @@ public class LevelTests : GameTest
 		Shoot();
 		Run("wait 4");
 		Assert.NotNull(Control("Desliza el dedo alrededor para orientar la cámara."));
+		// The last hint is dismissed by a tiny shot that stops while the panel still slides down.
+		Shoot();
+		Run("wait 5", "drag 400 240 400 242", "wait 5");
+		Assert.DoesNotContain("error", Said());
+		Assert.Null(Engine.Find("HintManager"));
 	}
 
 	[Fact]
@@ -123,9 +128,13 @@ public class LevelTests : GameTest
 		Play("W1_L1");
 		Tap("Pause");
 		Assert.Equal(0, Time.timeScale);
+		Assert.False(BallController.canMove);
 		Run("wait 0.1");
+		// Resume lies over the ball, which takes no touch while the menu is open.
 		Tap("Resume");
 		Assert.Equal(1, Time.timeScale);
+		Assert.True(BallController.canMove);
+		Assert.Equal(4, StrokeManager.strokesLeft);
 		Run("wait 0.1");
 		Tap("Pause");
 		Run("wait 0.1");
@@ -138,6 +147,11 @@ public class LevelTests : GameTest
 		Run("wait 0.1");
 		Tap("Change level");
 		Assert.Contains("scene LevelSelection", Said());
+		Assert.Equal(1, Time.timeScale);
+		Play("W1_L1");
+		Tap("Pause");
+		Run("key escape");
+		Assert.Contains("scene MainScreen", Said());
 		Assert.Equal(1, Time.timeScale);
 	}
 
