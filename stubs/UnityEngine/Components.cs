@@ -84,9 +84,10 @@ namespace UnityEngine
 			if (enabled && clip != null) Sound(clip);
 		}
 
+		/// <summary>At the volume the player hears: the source's times the listener's.</summary>
 		void Sound(AudioClip played)
 		{
-			Engine.Report(string.Format(Mathf.Invariant, "sound {0} volume {1:0.##} pitch {2:0.##}", played.name, volume, pitch));
+			Engine.Report(string.Format(Mathf.Invariant, "sound {0} volume {1:0.##} pitch {2:0.##}", played.name, volume * AudioListener.volume, pitch));
 		}
 	}
 
