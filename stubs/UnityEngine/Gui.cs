@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine.dll): the immediate-mode GUI. Nothing is drawn: each
 // frame's controls are recorded with their screen rect (groups, areas and windows offset what they
 // hold), text or texture name and style, for the host to print. A button is pressed in the frame
-// where touch 0 ends inside it. Only the members that the game, the example and the tests call.
+// where touch 0 ends inside it, unless a window lies over it. Only the members that the game, the
+// example and the tests call.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -59,6 +60,8 @@ namespace UnityEngine
 		static GUISkin currentSkin = defaultSkin;
 		static readonly Stack<Vector2> offsets = new Stack<Vector2>();
 		internal static List<GuiControl> controls = new List<GuiControl>();
+		static List<Rect> windows = new List<Rect>(), lastWindows = new List<Rect>();
+		static int windowDepth;
 
 		public static GUISkin skin { get { return currentSkin; } set { currentSkin = value ?? defaultSkin; } }
 		public static Color color = Color.white;
@@ -67,6 +70,8 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			controls = new List<GuiControl>();
+			lastWindows = windows;
+			windows = new List<Rect>();
 			offsets.Clear();
 			offsets.Push(Vector2.zero);
 			skin = null;
@@ -75,7 +80,10 @@ namespace UnityEngine
 			GUILayout.stack.Clear();
 		}
 
-		/// <summary>Records a control; true when touch 0 ended inside it this frame.</summary>
+		/// <summary>
+		/// Records a control; true when touch 0 ended inside it this frame. A window lies above the
+		/// other controls: a touch inside one drawn in the last frame is for its own controls only.
+		/// </summary>
 		internal static bool Record(string kind, string content, Rect rect, GUIStyle style)
 		{
 			Vector2 offset = offsets.Peek();
@@ -83,8 +91,9 @@ namespace UnityEngine
 			rect.y += offset.y;
 			string styleName = style == null ? "" : style.name + (style.normal.background != null ? ":" + style.normal.background.name : "");
 			controls.Add(new GuiControl { kind = kind, content = content, rect = rect, style = styleName });
-			return Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended
-				&& rect.Contains(new Vector2(Input.GetTouch(0).position.x, Screen.height - Input.GetTouch(0).position.y));
+			if (Input.touchCount == 0 || Input.GetTouch(0).phase != TouchPhase.Ended) return false;
+			var touch = new Vector2(Input.GetTouch(0).position.x, Screen.height - Input.GetTouch(0).position.y);
+			return rect.Contains(touch) && (windowDepth > 0 || !lastWindows.Any(w => w.Contains(touch)));
 		}
 
 		static string Name(Texture texture) { return texture == null ? "none" : texture.name; }
@@ -110,8 +119,11 @@ namespace UnityEngine
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
 		{
 			Record("window", text, clientRect, style);
+			windows.Add(clientRect);
 			BeginGroup(clientRect);
+			windowDepth++;
 			func(id);
+			windowDepth--;
 			EndGroup();
 			return clientRect;
 		}
