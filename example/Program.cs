@@ -22,6 +22,9 @@ public static class Program
 		Screen.height = 480;
 		Screen.dpi = 240;
 		Application.platform = RuntimePlatform.Android;
+		// The phone's runtime formats dates and numbers the same in every language; the language
+		// itself still comes from the UI culture (Application.systemLanguage).
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Scenes.Register();
 		Engine.Load(scene);
 		Engine.Frame();
@@ -54,6 +57,9 @@ public static class Program
 		case "hit":
 			ToBall(name, "OnCollisionEnter", true);
 			break;
+		case "leave":
+			ToBall(name, "OnCollisionExit", true);
+			break;
 		case "enter":
 			ToBall(name, "OnTriggerEnter", false);
 			break;
@@ -83,12 +89,17 @@ public static class Program
 		Engine.Frame();
 	}
 
-	/// <summary>What the ball's solid collider does to an object, as the physics engine would tell it.</summary>
+	/// <summary>
+	/// What the ball's solid collider does to an object, as the physics engine would tell it; in
+	/// "NAME by OTHER", OTHER's solid collider instead of the ball's.
+	/// </summary>
 	static void ToBall(string name, string message, bool collision)
 	{
-		GameObject target = Find(name), ball = Find("Ball");
-		if (target == null || ball == null) return;
-		Collider solid = ball.GetComponents<Collider>().First(c => !c.isTrigger);
+		string[] names = name.Split(new[] { " by " }, StringSplitOptions.None);
+		GameObject target = Find(names[0]), other = Find(names.Length > 1 ? names[1] : "Ball");
+		if (target == null || other == null) return;
+		Collider solid = other.GetComponents<Collider>().FirstOrDefault(c => !c.isTrigger);
+		if (solid == null) { Print("no solid collider on " + other.name); return; }
 		Engine.Send(target, message, collision ? (object)new Collision(solid) : solid);
 	}
 

@@ -230,7 +230,7 @@ public class LevelTests : GameTest
 		string said = Said();
 		Assert.Equal(3, said.Split('\n').Count(l => l.StartsWith("sound Floor volume 0.5")));
 		Assert.Contains("animation Windmill", said);
-		Run("exit Floor", "wait 2");
+		Run("leave Floor", "wait 2");
 		Assert.DoesNotContain("sound Floor", Said());
 		Run("send Bird PlaySound", "send Block PlayLongDrag", "send Lever Animate");
 		said = Said();
@@ -270,6 +270,11 @@ public class LevelTests : GameTest
 		Run("wait 2");
 		Assert.Null(Get<AutoTransparent>("Tree"));
 		Assert.Equal(1, Get<Renderer>("Tree").material.color.a);
+		// The camera's own trigger inside the tree fades it until it leaves.
+		Run("enter Main Camera by Tree", "wait 0.5");
+		Assert.True(Get<Renderer>("Tree").material.color.a < 1);
+		Run("exit Main Camera by Tree", "wait 3");
+		Assert.Null(Get<AutoTransparent>("Tree"));
 	}
 
 	[Fact]
@@ -282,6 +287,8 @@ public class LevelTests : GameTest
 		Program.Start("W1_L1");
 		Assert.Contains("quality 1", Said());
 		Assert.Equal(0, AudioListener.volume);
+		Run("tap 400 240", "wait 1");
+		Assert.Contains("sound hintUpSound volume 0 ", Said());
 		Assert.Equal(3, Get<TBDragOrbit>("Main Camera").smoothOrbitSpeed);
 		Assert.Equal(0.05f, Get<TBDragOrbit>("Main Camera").pinchZoomSensitivity);
 		Assert.True(Get<Renderer>("WaterLow").enabled);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -92,6 +93,8 @@ public class ScreenTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("HasRated"));
 		Run("wait 0.1");
 		Assert.Null(Control("Rate the game"));
+		// The window took the tap from the title's full-screen button under it.
+		Assert.Null(Control("Play"));
 
 		RateApp.canRate = true;
 		RatePromptAfter(5, 20);
@@ -101,6 +104,16 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void RatePromptWaitsForDaysAndUsesAndHonoursTheAnswer()
 	{
+		// The first use is stored in one format whatever the language, so a start in another
+		// language reads it back.
+		CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+		Program.Start("MainScreen");
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		RateApp.initialized = false;
+		Program.Start("MainScreen");
+		Assert.DoesNotContain("error", Said());
+		Assert.InRange((DateTime.Now - RateApp.firstUse).TotalHours, 0, 1);
+
 		RatePromptAfter(1, 20);
 		Assert.Null(Control("Rate the game"));
 		RatePromptAfter(5, 5);
