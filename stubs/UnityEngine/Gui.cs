@@ -60,7 +60,7 @@ namespace UnityEngine
 		static GUISkin currentSkin = defaultSkin;
 		static readonly Stack<Vector2> offsets = new Stack<Vector2>();
 		internal static List<GuiControl> controls = new List<GuiControl>();
-		static List<Rect> windows = new List<Rect>(), lastWindows = new List<Rect>();
+		static Rect[] lastWindows = new Rect[0];
 		static int windowDepth;
 
 		public static GUISkin skin { get { return currentSkin; } set { currentSkin = value ?? defaultSkin; } }
@@ -69,9 +69,8 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
+			lastWindows = controls.Where(c => c.kind == "window").Select(c => c.rect).ToArray();
 			controls = new List<GuiControl>();
-			lastWindows = windows;
-			windows = new List<Rect>();
 			offsets.Clear();
 			offsets.Push(Vector2.zero);
 			skin = null;
@@ -119,7 +118,6 @@ namespace UnityEngine
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
 		{
 			Record("window", text, clientRect, style);
-			windows.Add(clientRect);
 			BeginGroup(clientRect);
 			windowDepth++;
 			func(id);
