@@ -63,9 +63,11 @@ public class FallingBridge : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Restores the start pose and makes the body kinematic again, ready for another drop.
+	/// Cancels a pending fall, restores the start pose and makes the body kinematic again, ready for
+	/// another drop.
 	/// </summary>
 	public void ResetPosition(object sender, System.EventArgs e){
+		StopCoroutine("Fall");
 		this.cachedCollider.enabled = true;
 		this.cachedTransform.position = this.initialPosition;
 		this.cachedTransform.rotation = this.initialRotation;

@@ -171,6 +171,9 @@ public class LevelTests : GameTest
 		Assert.True(Get<Rigidbody>("Bridge").isKinematic);
 		Assert.True(Get<BoxCollider>("BridgeFloor").enabled);
 		Assert.True(BallController.canMove);
+		// Reset within the bridge's delay: the pending fall is cancelled.
+		Run("hit Resetter", "wait 1.15", "enter Bridge", "wait 0.5");
+		Assert.True(Get<Rigidbody>("Bridge").isKinematic);
 	}
 
 	[Fact]

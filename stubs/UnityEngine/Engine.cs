@@ -18,6 +18,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public IEnumerator body;
+			public string method;
 			public int frame;
 			public float until;
 		}
@@ -193,11 +194,17 @@ namespace UnityEngine
 			return received;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body, string method = null)
 		{
-			var routine = new Routine { owner = owner, body = body, frame = frameCount };
+			var routine = new Routine { owner = owner, body = body, method = method, frame = frameCount };
 			if (Advance(routine)) routines.Add(routine);
 			return new Coroutine();
+		}
+
+		/// <summary>Those started by the method's name; the frame loop then drops them.</summary>
+		internal static void StopCoroutine(MonoBehaviour owner, string method)
+		{
+			foreach (Routine r in routines.Where(r => r.owner == owner && r.method == method)) r.owner = null;
 		}
 
 		/// <summary>Not in the frame it started; after its WaitForSeconds or AsyncOperation.</summary>

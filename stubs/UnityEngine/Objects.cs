@@ -223,7 +223,8 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value) { return StartCoroutine((IEnumerator)Engine.Call(this, methodName, value)); }
+		public Coroutine StartCoroutine(string methodName, object value) { return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName, value), methodName); }
+		public void StopCoroutine(string methodName) { Engine.StopCoroutine(this, methodName); }
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, 0); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
 	}
