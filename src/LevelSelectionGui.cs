@@ -112,7 +112,7 @@ public class LevelSelectionGui : MonoBehaviour
 		unlockTextArea = GuiHelper.GetArea(0.5f, 0.8f, 550, 100, worldButtonArea);
 		unlockText = I18n.T("Unlock all levels");
 
-		bottomArea = GuiHelper.GetAlignedArea(Screen.width, GuiHelper.GetScaledHeight(100), ScreenAlignment.Top, false);
+		bottomArea = GuiHelper.GetAlignedArea(Screen.width, GuiHelper.GetScaledHeight(100), ScreenAlignment.BottomCenter, false);
 		leftArrowArea = GuiHelper.GetAlignedArea(56, 26, ScreenAlignment.MiddleLeft, bottomArea, 20, 0);
 		rightArrowArea = GuiHelper.GetAlignedArea(56, 26, ScreenAlignment.MiddleRight, bottomArea, -20, 0);
 		swipeTextArea = GuiHelper.GetAlignedArea(500, 90, ScreenAlignment.MiddleCenter, bottomArea);

@@ -22,7 +22,7 @@ public class RuleTests : GameTest
 	{
 		Open("LevelSelection", 800 * scale, 480 * scale);
 		Assert.Equal(new Rect(125, 109, 550, 300).ToString(), Scaled(Control("World1").rect, scale));
-		Assert.Equal(new Rect(724, 37, 56, 26).ToString(), Scaled(Control("rightArrowTexture").rect, scale));
+		Assert.Equal(new Rect(724, 417, 56, 26).ToString(), Scaled(Control("rightArrowTexture").rect, scale));
 		Open("MainScreen", 800 * scale, 480 * scale);
 		Run("tap 400 240", "wait 2");
 		Assert.Equal(new Rect(640, 420, 150, 50).ToString(), Scaled(Control("Buy").rect, scale));
