@@ -60,9 +60,10 @@ public class ClocktimerSwitch : MonoBehaviour {
 
 		//Permite reutilizar el material
 		renderer.material.mainTexture = switchDeactivatedTexture;
-		// Stop ends the looping tick sound started in PlayActivationSounds.
-		audio.PlayOneShot(switchDeactivatedSound);
+		// Stop ends the looping tick sound started in PlayActivationSounds; it comes first, as it
+		// would also cut the one-shot.
 		audio.Stop();
+		audio.PlayOneShot(switchDeactivatedSound);
 	}
 
 	public void OnTriggerEnter(Collider col) {
