@@ -15,6 +15,7 @@ public class FlyThrough : MonoBehaviour {
 
 	public Quaternion initialRotation;
 	public GUISkin skin;
+	private bool levelBegun;
 	
 	public void Awake() {
 		// Saved before the animation moves the camera, so the view can be restored when play
@@ -51,8 +52,9 @@ public class FlyThrough : MonoBehaviour {
 		GUI.skin.GetStyle("TouchToStart").fontSize = touchToStartFontSize;
 
 		//Create button for touch to start
-		if(GUI.Button(playButtonArea, "", "label")) {
-			// Further touches within the 0.3 s wait can start the coroutine again.
+		if(GUI.Button(playButtonArea, "", "label") && !levelBegun) {
+			// Only the first touch begins the level; further touches within the 0.3 s wait are ignored.
+			levelBegun = true;
 			StartCoroutine("BeginLevel");
 		}
 
